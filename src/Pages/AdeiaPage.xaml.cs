@@ -3,8 +3,6 @@ using Xamarin.Forms.Xaml;
 using Plugin.Settings;
 using Newtonsoft.Json.Linq;
 using Xamarin.Essentials;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;

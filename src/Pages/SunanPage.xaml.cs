@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using System.Net.Http;
-using FFImageLoading.Config;
-using FFImageLoading.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Settings;
 namespace ObleRix.Pages

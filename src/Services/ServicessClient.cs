@@ -22,7 +22,7 @@ namespace ObleRix.Services
             {
             };
             httpClient = new HttpClient(messageHandler);
-            httpClient.BaseAddress = new Uri("http://203.0.113.10");
+            httpClient.BaseAddress = new Uri(Helpers.Settings.ServerAddress);
             httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         }
         //……………………………………for GET method………………………………………………………………

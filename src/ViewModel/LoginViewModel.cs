@@ -2,7 +2,6 @@ using ObleRix.Helpers;
 using ObleRix.Models;
 using ObleRix.Pages;
 using ObleRix.Pages.TapPages;
-using ObleRix.Pages.Tools;
 using ObleRix.Services;
 using System;
 using System.Windows.Input;

@@ -1,0 +1,15 @@
+using ObleRix.Resources;
+using ObleRix.ViewModel;
+
+namespace ObleRix.Pages.TapPages
+{
+    /// <summary>
+    /// The obituary page over the shared event forms.
+    /// </summary>
+    public class SharEventsPage : ObituaryPage
+    {
+        public SharEventsPage() : base(nameof(ObituaryViewModel.DataMusharcaList), AppResources.SelectShareEventForm)
+        {
+        }
+    }
+}
