@@ -81,10 +81,10 @@ namespace ObleRix.Pages
 
             if (countries != null)
             {
-                // The country ID is stored before the cities load. CityID keeps its old value
-                // until a new city is picked, so it can still hold a city from the previous
-                // country.
+                // The country ID is stored before the cities load. CityID is cleared, so a city
+                // of the previous country is never sent.
                 CountrieID = countries.Id;
+                CityID = 0;
                 NewAccountVM.CitiesLoadData(countries.Id);
             }
         }

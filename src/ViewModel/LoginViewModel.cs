@@ -17,8 +17,8 @@ namespace ObleRix.ViewModel
         private string _Email;
         public string Email { get => _Email; set { SetProperty(ref _Email, value); Settings.LastUsedEmail = value; } }
         private string _Password;
-        public string Password { get => _Password; set { if (!string.IsNullOrEmpty(_Password)) { CanLogin = true; } SetProperty(ref _Password, value); Settings.LastUsedPassword = value; ((Command)LoginCommand).ChangeCanExecute(); } }
-        private bool _IsEnable;
+        public string Password { get => _Password; set { if (!string.IsNullOrEmpty(value)) { CanLogin = true; } SetProperty(ref _Password, value); Settings.LastUsedPassword = value; ((Command)LoginCommand).ChangeCanExecute(); } }
+        private bool _IsEnable = true;
         public bool IsEnable { get => _IsEnable; set { SetProperty(ref _IsEnable, value); } }
         private bool _IsLoading;
         public bool IsLoading { get => _IsLoading; set { SetProperty(ref _IsLoading, value); } }
@@ -31,7 +31,7 @@ namespace ObleRix.ViewModel
 
             Email = Settings.LastUsedEmail;
             Password = Settings.LastUsedPassword;
-            if (Email != string.Empty && Password != string.Empty)
+            if (Email != string.Empty && Password != string.Empty && bool.Parse(Settings.LastUsedCheck))
             {
                 OnCommandSubmit(Email + Password);
             }

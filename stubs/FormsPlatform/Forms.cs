@@ -46,6 +46,11 @@ namespace FormsPlatform
         public static void LoadApplication(Application application)
         {
             application.DescendantAdded += (sender, e) => Enable(e.Element);
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    Enable(application.MainPage);
+            };
             Enable(application.MainPage);
         }
 
