@@ -248,8 +248,7 @@ namespace ObleRix.Pages
 
         /// <summary>
         /// Gps is split at the first comma into latitude and longitude, e.g. "31.5,34.4" gives 31.5
-        /// and 34.4. double.Parse uses the current culture, so a comma decimal separator would
-        /// break the split.
+        /// and 34.4. It is parsed with the invariant culture, whatever the app's language.
         /// </summary>
         public void SElctedLocationHandeler(object sender, SelectionChangedEventArgs e)
         {
@@ -262,18 +261,17 @@ namespace ObleRix.Pages
             {
                 location = item.Gps;
                 LocationName = item.Name;
-                // When Gps is empty the previous latitude and longitude are reused, so the map
-                // opens at the last place parsed, or 0,0 if none.
-                if (location != string.Empty)
+                // An item without Gps opens no map.
+                if (!string.IsNullOrEmpty(location))
                 {
 
                     var strlist = location.Split(',');
 
-                    latitude = double.Parse(strlist[0]);
-                    longitude = double.Parse(strlist[1]);
+                    latitude = double.Parse(strlist[0], System.Globalization.CultureInfo.InvariantCulture);
+                    longitude = double.Parse(strlist[1], System.Globalization.CultureInfo.InvariantCulture);
+                    // Not awaited; the handler returns before the map opens.
+                    NavigateToBuilding(latitude, longitude, LocationName);
                 }
-                // Not awaited; the handler returns before the map opens.
-                NavigateToBuilding(latitude, longitude, LocationName);
 
             }
 

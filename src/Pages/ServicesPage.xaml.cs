@@ -220,19 +220,18 @@ namespace ObleRix.Pages
                 location = currentSelection.GPS;
                 LocationName = currentSelection.Address1;
 
-                // When GPS is null or empty, nothing is parsed and the latitude and longitude
-                // fields keep the values from the last parsed selection.
+                // When GPS is null or empty, nothing is parsed and no map opens.
                 if (!string.IsNullOrEmpty(location))
                 {
-                    // GPS is read as "latitude,longitude" split on a comma. For example,
-                    // "31.5,35.2" gives latitude 31.5 and longitude 35.2.
+                    // GPS is read as "latitude,longitude" split on a comma, in the invariant
+                    // culture. For example, "31.5,35.2" gives latitude 31.5 and longitude 35.2.
                     string[] latlng = location.ToString().Split(',');
-                    latitude = double.Parse(latlng[0]);
-                    longitude= double.Parse(latlng[1]);
-                }
+                    latitude = double.Parse(latlng[0], System.Globalization.CultureInfo.InvariantCulture);
+                    longitude= double.Parse(latlng[1], System.Globalization.CultureInfo.InvariantCulture);
 
-                // This call is not awaited, so the handler returns before the maps app opens.
-                NavigateToBuilding(latitude, longitude, LocationName);
+                    // This call is not awaited, so the handler returns before the maps app opens.
+                    NavigateToBuilding(latitude, longitude, LocationName);
+                }
             }
         }
 
