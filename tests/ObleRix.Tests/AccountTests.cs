@@ -36,7 +36,7 @@ namespace ObleRix.Tests
             picker.SelectedIndex = name == null ? 0 : picker.Items.IndexOf(name);
         }
 
-        static async Task SignIn(string email, string password, bool remember = false)
+        internal static async Task SignIn(string email, string password, bool remember = false)
         {
             Tap(Current, "Have an account");
             var login = (LoginPage)Current;
@@ -48,7 +48,7 @@ namespace ObleRix.Tests
             await Until(() => InfoData.userData != null || Output.Length > before);
         }
 
-        static async Task<string> Register(string username)
+        internal static async Task<string> Register(string username)
         {
             var page = await FillNewAccount(username);
             var alert = await Printed(() => Tree(page).OfType<Button>().Single().SendClicked());

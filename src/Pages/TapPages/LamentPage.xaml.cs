@@ -21,10 +21,11 @@ namespace ObleRix.Pages.TapPages
 
         private async void SaveDataHandler(object sender, EventArgs e)
         {
-            // Only null or empty text brings the prompt. Whitespace-only text passes and is stored
-            // and shared.
-            if (!string.IsNullOrEmpty(LamentEditor.Text))
+            // Null, empty or whitespace-only text brings the prompt.
+            if (!string.IsNullOrWhiteSpace(LamentEditor.Text))
             {
+                // Each Publish starts from an empty list, so an earlier lament is not sent again.
+                FormDataList = new ObservableCollection<FormDataModelForCreat>();
                 // One entry is built per field of the condolence form, and every entry carries the
                 // same message text. With no fields, nothing is added, but the text is still
                 // shared.

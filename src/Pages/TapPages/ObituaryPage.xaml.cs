@@ -21,12 +21,12 @@ namespace ObleRix.Pages.TapPages
         }
 
         /// <summary>
-        /// The picker shows the view model's list named formsList, under the given title.
+        /// The picker shows the view model's list named formsList, under the text of titleKey.
         /// </summary>
-        protected ObituaryPage(string formsList, string title) : this()
+        protected ObituaryPage(string formsList, string titleKey) : this()
         {
             FormPicker.SetBinding(Picker.ItemsSourceProperty, formsList);
-            FormPicker.Title = title;
+            FormPicker.Title = (string)new TranslateExtension { Text = titleKey }.ProvideValue(null);
         }
 
         private async void FormSelectedHandler(object sender, EventArgs e)

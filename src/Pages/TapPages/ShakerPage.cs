@@ -8,7 +8,7 @@ namespace ObleRix.Pages.TapPages
     /// </summary>
     public class ShakerPage : ObituaryPage
     {
-        public ShakerPage() : base(nameof(ObituaryViewModel.DataShakerList), AppResources.SelectShakerEventForm)
+        public ShakerPage() : base(nameof(ObituaryViewModel.DataShakerList), nameof(AppResources.SelectShakerEventForm))
         {
         }
     }

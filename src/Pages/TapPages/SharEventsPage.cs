@@ -8,7 +8,7 @@ namespace ObleRix.Pages.TapPages
     /// </summary>
     public class SharEventsPage : ObituaryPage
     {
-        public SharEventsPage() : base(nameof(ObituaryViewModel.DataMusharcaList), AppResources.SelectShareEventForm)
+        public SharEventsPage() : base(nameof(ObituaryViewModel.DataMusharcaList), nameof(AppResources.SelectShareEventForm))
         {
         }
     }
