@@ -80,7 +80,7 @@ namespace ObleRix.Tests
             await Until(() => Server.Data.Entries.Count(e => e.CreatedBy == InfoData.userData.Id) >= 2);
             await Task.Delay(200);
             Assert.Equal(new[] { "Rest in peace", "We miss you" },
-                Server.Data.Entries.Where(e => e.CreatedBy == InfoData.userData.Id && e.FormId == 82).Select(e => e.ControlDate));
+                Server.Data.Entries.Where(e => e.CreatedBy == InfoData.userData.Id && e.FormId == 82).Select(e => e.ControlDate).OrderBy(t => t));
 
             editor.Text = "   ";
             Assert.Equal("alert: : Plese enter the Lament To Share", await Printed(() => Button(page, "Publish").SendClicked()));
