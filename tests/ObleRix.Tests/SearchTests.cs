@@ -28,6 +28,7 @@ namespace ObleRix.Tests
         [Fact]
         public void Location_search_in_arabic_lists_the_mosques_of_the_city_and_opens_the_map() => Run(async () =>
         {
+            Server.Data.Places.Add(new ApiServer.Place { Id = 99, Name = "New Mosque", TypeId = 2, CountryId = 1, CityId = 10, Religion = true });
             Start("ar");
             Tap(Current, "الموقع");
             var page = (LocationPage)Current;
@@ -38,10 +39,13 @@ namespace ObleRix.Tests
             Named<Button>(page, "SearchBtn").SendClicked();
             var results = Named<CollectionView>(page, "CollectionViewLoc");
             await Until(() => results.ItemsSource.Cast<Location>().Any());
-            Assert.Equal(new[] { "Abdoun Mosque", "King Abdullah Mosque" }, results.ItemsSource.Cast<Location>().Select(l => l.Name));
+            Assert.Equal(new[] { "Abdoun Mosque", "King Abdullah Mosque", "New Mosque" }, results.ItemsSource.Cast<Location>().Select(l => l.Name));
 
             Assert.Equal("map: 31.9454,35.8836 Abdoun Mosque",
                 await Printed(() => results.SelectedItem = results.ItemsSource.Cast<Location>().First()));
+            results.SelectedItem = results.ItemsSource.Cast<Location>().Last();
+            await Task.Delay(200);
+            Assert.DoesNotContain("New Mosque", Output);
         });
 
         [Fact]
