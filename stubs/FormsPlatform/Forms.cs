@@ -105,8 +105,6 @@ namespace FormsPlatform
                     ThreadPool.QueueUserWorkItem(_ => d(state));
                 }
             }
-
-            public override void Send(SendOrPostCallback d, object state) => d(state);
         }
 
         class PlatformServices : IPlatformServices
@@ -176,7 +174,7 @@ namespace FormsPlatform
 
             public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
 
-            public void OpenUriAction(Uri uri) => Console.WriteLine("open: " + uri);
+            public void OpenUriAction(Uri uri) => throw new NotSupportedException();
 
             public void QuitApplication()
             {
