@@ -12,6 +12,8 @@ static IEnumerable<Element> Tree(Element element) =>
 
 await using var server = ApiServer.Server.Start(ApiServer.Server.DefaultUrl);
 ObleRix.Helpers.Settings.ServerAddress = server.Url;
+// A phone on which no language was chosen on the Language tile yet: the app takes the device's.
+ObleRix.Helpers.Settings.Language = string.Empty;
 
 FormsPlatform.Forms.Init(args.Length > 0 ? args[0] : "ar");
 var app = new App();

@@ -13,11 +13,13 @@ namespace ObleRix
         {
             InitializeComponent();
             
-            // Keeps the first two characters of the device language tag, so "ar-SA" becomes "ar";
-            // other languages keep the default culture and flow direction.
-            ObleRix.Helpers.Settings.Language = CrossMultilingual.Current.DeviceCultureInfo.IetfLanguageTag.Substring(0, 2);
+            // Until a language is chosen on the Language tile, keeps the first two characters of
+            // the device language tag, so "ar-SA" becomes "ar". Arabic and English set the culture
+            // and flow direction; other languages keep the default ones.
+            if (string.IsNullOrEmpty(ObleRix.Helpers.Settings.Language))
+                ObleRix.Helpers.Settings.Language = CrossMultilingual.Current.DeviceCultureInfo.IetfLanguageTag.Substring(0, 2);
             
-            if (ObleRix.Helpers.Settings.Language == "ar")
+            if (ObleRix.Helpers.Settings.Language == "ar" || ObleRix.Helpers.Settings.Language == "en")
             {
                 CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(ObleRix.Helpers.Settings.Language);
 

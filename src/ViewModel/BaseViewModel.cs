@@ -18,14 +18,19 @@ namespace ObleRix.ViewModel
         /// </summary>
         public bool IsConnected { get => _IsConnected; set => SetProperty(ref _IsConnected, value); }
         #endregion New variables
+        readonly EventHandler<ConnectivityChangedEventArgs> connectivityChanged;
         public BaseViewModel()
         {
             // IsConnected starts false and only changes when a connectivity change is reported.
-            Connectivity.ConnectivityChanged += ConnectivityChanged;
+            // The static event holds this view model weakly, so it can be collected and its
+            // finalizer removes the handler.
+            var self = new WeakReference<BaseViewModel>(this);
+            connectivityChanged = (sender, e) => { if (self.TryGetTarget(out var viewModel)) viewModel.ConnectivityChanged(sender, e); };
+            Connectivity.ConnectivityChanged += connectivityChanged;
         }
         ~BaseViewModel()
         {
-            Connectivity.ConnectivityChanged -= ConnectivityChanged;
+            Connectivity.ConnectivityChanged -= connectivityChanged;
         }
         private void ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {

@@ -87,6 +87,9 @@ namespace ObleRix.ViewModel
             var list = await servicess.PostAsync<ResevedData>(AppContent.Post_NewUser,new { model = subscriber });
            
             IsLoading = false;
+            // No reply (no network or a failed call) leaves the form as it is.
+            if (list == null)
+                return;
             if (list.Result)
             {
                 await Application.Current.MainPage.DisplayAlert("", "you have registered successfully ", "Ok");

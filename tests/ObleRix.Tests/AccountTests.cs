@@ -4,6 +4,7 @@ using ObleRix.Helpers;
 using ObleRix.Models;
 using ObleRix.Pages;
 using ObleRix.Pages.TapPages;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 using static ObleRix.Tests.Phone;
@@ -99,6 +100,12 @@ namespace ObleRix.Tests
             await Register("sami");
             Assert.Equal("alert: : This username or email is already registered", await Register("sami"));
             Assert.Single(Server.Data.Subscribers, s => s.Username == "sami");
+
+            page = await FillNewAccount("tariq");
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            Assert.Equal("alert: : check your connection", await Printed(() => Tree(page).OfType<Button>().Single().SendClicked()));
+            await Task.Delay(200);
+            Assert.Same(page, Current);
         });
 
         [Fact]

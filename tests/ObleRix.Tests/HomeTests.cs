@@ -44,6 +44,11 @@ namespace ObleRix.Tests
             Tap(home, "اللغة");
             Assert.Contains("Language", Captions(Current));
             Assert.Equal(FlowDirection.LeftToRight, Device.FlowDirection);
+
+            // The choice outlives a restart, even on a phone set to the other language.
+            Relaunch("ar");
+            Assert.Contains("Language", Captions(Current));
+            Assert.Equal(FlowDirection.LeftToRight, Device.FlowDirection);
             await Task.CompletedTask;
         });
 

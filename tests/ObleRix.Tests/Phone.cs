@@ -31,6 +31,7 @@ namespace ObleRix.Tests
             output = writer;
             Console.SetOut(TextWriter.Synchronized(writer));
             Settings.ServerAddress = Server.Url;
+            Settings.Language = string.Empty;
             Settings.LastUsedEmail = Settings.LastUsedPassword = string.Empty;
             Settings.LastUsedCheck = "False";
             InfoData.userData = null;

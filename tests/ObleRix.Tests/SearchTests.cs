@@ -116,6 +116,11 @@ namespace ObleRix.Tests
 
             Assert.Equal("alert: : check your connection", await Printed(() => Tap(Current, "FAQ")));
             Assert.Empty(Named<CollectionView>(Current, "CollectionViewLoc").ItemsSource.Cast<FAQData>());
+
+            // The connectivity event outlives the page; the page's view model is still let go.
+            var viewModel = new System.WeakReference(Current.BindingContext);
+            await Current.Navigation.PopAsync();
+            await Until(() => { System.GC.Collect(); System.GC.WaitForPendingFinalizers(); return !viewModel.IsAlive; });
         });
     }
 }
