@@ -33,9 +33,8 @@ namespace ObleRix.Pages
 
         private void RememberMeCheckBox(object sender, CheckedChangedEventArgs e)
         {
-            // Reads the flag before it is overwritten below, so the view model gets the previous
-            // stored value, not e.Value.
-            Loginvm.CheckRemember = bool.Parse(Settings.LastUsedCheck);
+            // The view model gets the new value of the box.
+            Loginvm.CheckRemember = e.Value;
 
             Settings.LastUsedCheck = e.Value.ToString();
 

@@ -57,7 +57,7 @@ namespace ObleRix.Pages
         }
         /// <summary>
         /// Clearing the country also deselects it and calls CitiesLoadData(0), so the city
-        /// suggestions no longer belong to the old country. countryId itself keeps its last value.
+        /// suggestions no longer belong to the old country; countryId and cityId go back to 0.
         /// </summary>
         private void ConuntryEntryHadler(object sender, TextChangedEventArgs e)
         {
@@ -72,6 +72,8 @@ namespace ObleRix.Pages
                 LocationVM.CountriesIsVisbel = false;
                 ConuntryList.SelectedItem = null;
                 LocationVM.CitiesLoadData(0);
+                countryId = 0;
+                cityId = 0;
             }
 
             ConuntryList.BeginRefresh();
@@ -97,9 +99,11 @@ namespace ObleRix.Pages
                 // reshows the list; the visibility flag is therefore set false after the text.
                 ConuntryEntry.Text = selectedItem.Name;
                 LocationVM.CountriesIsVisbel = false;
-                // Cities are reloaded for the chosen country before the user can pick a city.
+                // Cities are reloaded for the chosen country before the user can pick a city; a
+                // city of the previous country is dropped.
                 LocationVM.CitiesLoadData(selectedItem.Id);
                 countryId = (int)selectedItem.Id;
+                cityId = 0;
             }
         }
         private void CitieSelectedHandler(object sender, SelectedItemChangedEventArgs e)
@@ -115,8 +119,7 @@ namespace ObleRix.Pages
             }
         }
         /// <summary>
-        /// Clearing the city calls AreaLoadData(0) and deselects the city; cityId keeps its last
-        /// value.
+        /// Clearing the city calls AreaLoadData(0), deselects the city and sets cityId back to 0.
         /// </summary>
         private void cityEntryHadler(object sender, TextChangedEventArgs e)
         {
@@ -129,6 +132,7 @@ namespace ObleRix.Pages
                 LocationVM.AreaLoadData(0);
                 LocationVM.CitieIsVisbel = false;
                 CitiesList.SelectedItem = null;
+                cityId = 0;
             }
             CitiesList.BeginRefresh();
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
@@ -167,6 +171,7 @@ namespace ObleRix.Pages
             {
                 LocationVM.AreaIsVisbel = false;
                 AreasList.SelectedItem = null;
+                areaId = 0;
             }
 
             AreasList.BeginRefresh();
@@ -191,6 +196,7 @@ namespace ObleRix.Pages
             {
                 LocationVM.TypeIsVisbel = false;
                 TypeList.SelectedItem = null;
+                typeId = 0;
             }
 
             TypeList.BeginRefresh();

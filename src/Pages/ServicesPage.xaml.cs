@@ -50,8 +50,10 @@ namespace ObleRix.Pages
                 LocationVM.CountriesIsVisbel = false;
                 ConuntryList.SelectedItem = null;
                 // Clearing the country reloads cities for id 0, so the city suggestions no longer
-                // belong to the old country.
+                // belong to the old country, and no country or city stays chosen.
                 LocationVM.CitiesLoadData(0);
+                countryId = 0;
+                cityId = 0;
             }
             // The source swap sits between BeginRefresh and EndRefresh so the list is redrawn once
             // per keystroke.
@@ -74,9 +76,10 @@ namespace ObleRix.Pages
                 ConuntryEntry.Text = item.Name;
                 LocationVM.CountriesIsVisbel = false;
                 // Picking a country loads its cities before the city entry is used, and the id is
-                // kept for the search.
+                // kept for the search; a city of the previous country is dropped.
                 LocationVM.CitiesLoadData(item.Id);
                 countryId = item.Id;
+                cityId = 0;
             }
         } 
         #endregion Country Hendle
@@ -106,6 +109,7 @@ namespace ObleRix.Pages
                 LocationVM.AreaLoadData(0);
                 LocationVM.CitieIsVisbel = false;
                 CitiesList.SelectedItem = null;
+                cityId = 0;
             }
             CitiesList.BeginRefresh();
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
@@ -140,6 +144,7 @@ namespace ObleRix.Pages
             {
                 LocationVM.AreaIsVisbel = false;
                 AreasList.SelectedItem = null;
+                areaId = 0;
             }
             AreasList.BeginRefresh();
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
@@ -170,6 +175,7 @@ namespace ObleRix.Pages
             {
                 LocationVM.TypeServiceIsVisbel = false;
                 TypeServicesList.SelectedItem = null;
+                typeId = 0;
             }
             TypeServicesList.BeginRefresh();
             if (string.IsNullOrWhiteSpace(e.NewTextValue))

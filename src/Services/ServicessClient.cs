@@ -62,9 +62,9 @@ namespace ObleRix.Services
                     var content = new StringContent(JsonConvert.SerializeObject(param), Encoding.UTF8, "application/json");
 
                     var response = await httpClient.PostAsync(Uri, content);
+                    statusCode = ((int)response.StatusCode);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        statusCode = ((int)response.StatusCode);
                         var content2 = JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
                         return content2;
 
@@ -96,9 +96,9 @@ namespace ObleRix.Services
                     var content = new FormUrlEncodedContent(values);
 
                     var response = await httpClient.PostAsync(Uri, content);
+                    statusCode = ((int)response.StatusCode);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        statusCode = ((int)response.StatusCode);
                         var content2 = JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
                         return content2;
 

@@ -228,7 +228,7 @@ namespace ObleRix.ViewModel
             IsLoading = true;
             ServicessClient servicess = new ServicessClient();
             var list = await servicess.GetAsync<ObservableCollection<Address>>(AppContent.Get_GetAllLocationByNearBy +
-                "typeId=" + typeId);
+                "typeId=" + typeId + "&religion=" + religion.ToString().ToLower());
             if (list != null)
             {
                 LocationNearbeList = list;

@@ -17,7 +17,7 @@ namespace ObleRix.ViewModel
         private string _Email;
         public string Email { get => _Email; set { SetProperty(ref _Email, value); Settings.LastUsedEmail = value; } }
         private string _Password;
-        public string Password { get => _Password; set { if (!string.IsNullOrEmpty(value)) { CanLogin = true; } SetProperty(ref _Password, value); Settings.LastUsedPassword = value; ((Command)LoginCommand).ChangeCanExecute(); } }
+        public string Password { get => _Password; set { CanLogin = !string.IsNullOrEmpty(value); SetProperty(ref _Password, value); Settings.LastUsedPassword = value; ((Command)LoginCommand).ChangeCanExecute(); } }
         private bool _IsEnable = true;
         public bool IsEnable { get => _IsEnable; set { SetProperty(ref _IsEnable, value); } }
         private bool _IsLoading;
