@@ -84,6 +84,15 @@ namespace ObleRix.Tests
 
             editor.Text = "   ";
             Assert.Equal("alert: : Plese enter the Lament To Share", await Printed(() => Button(page, "Publish").SendClicked()));
+
+            // Tabs opened without network have no fields of the lament form: the text is still shared.
+            Relaunch("en");
+            Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
+            Tap(Current, "Have an account");
+            page = (LamentPage)((NavigationPage)((MainTabbedPage)Current).Children[3]).CurrentPage;
+            Named<Editor>(page, "LamentEditor").Text = "Farewell";
+            Button(page, "Publish").SendClicked();
+            await Until(() => Output.Contains("share: Share Text: Farewell"));
         });
     }
 }

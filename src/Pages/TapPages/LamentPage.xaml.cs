@@ -27,9 +27,9 @@ namespace ObleRix.Pages.TapPages
                 // Each Publish starts from an empty list, so an earlier lament is not sent again.
                 FormDataList = new ObservableCollection<FormDataModelForCreat>();
                 // One entry is built per field of the condolence form, and every entry carries the
-                // same message text. With no fields, nothing is added, but the text is still
-                // shared.
-                for (int index = 0; index < ObituaryVM.FormDataListForLament.Count; index++)
+                // same message text. With no fields, or none loaded, nothing is added, but the text
+                // is still shared.
+                for (int index = 0; index < ObituaryVM.FormDataListForLament?.Count; index++)
                 {
                     FormDataModelForCreat formData = new FormDataModelForCreat()
                     {
