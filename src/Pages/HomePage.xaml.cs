@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using Plugin.Settings;
 using Newtonsoft.Json.Linq;
 using Xamarin.Essentials;
-using Xamarin.Essentials;
 using static ObleRix.Helpers.Settings;
 
 namespace ObleRix.Pages

@@ -102,7 +102,7 @@ namespace ObleRix.Pages
                 // Cities are reloaded for the chosen country before the user can pick a city; a
                 // city of the previous country is dropped.
                 LocationVM.CitiesLoadData(selectedItem.Id);
-                countryId = (int)selectedItem.Id;
+                countryId = selectedItem.Id;
                 cityId = 0;
             }
         }
@@ -114,7 +114,7 @@ namespace ObleRix.Pages
             {
                 CityEntry.Text = selectedItem.Name;
                 LocationVM.CitieIsVisbel = false;
-                LocationVM.AreaLoadData((int)selectedItem.Id);
+                LocationVM.AreaLoadData(selectedItem.Id);
                 cityId = selectedItem.Id;
             }
         }

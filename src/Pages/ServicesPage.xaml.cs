@@ -231,7 +231,7 @@ namespace ObleRix.Pages
                 {
                     // GPS is read as "latitude,longitude" split on a comma, in the invariant
                     // culture. For example, "31.5,35.2" gives latitude 31.5 and longitude 35.2.
-                    string[] latlng = location.ToString().Split(',');
+                    string[] latlng = location.Split(',');
                     latitude = double.Parse(latlng[0], System.Globalization.CultureInfo.InvariantCulture);
                     longitude= double.Parse(latlng[1], System.Globalization.CultureInfo.InvariantCulture);
 
