@@ -27,7 +27,6 @@ namespace ObleRix.Pages
         string LocationName;
         double latitude;
         double longitude;
-        int index;
         public LocationPage()
         {
             InitializeComponent();
@@ -258,11 +257,7 @@ namespace ObleRix.Pages
         /// </summary>
         public void SElctedLocationHandeler(object sender, SelectionChangedEventArgs e)
         {
-            var selectedItems = e.CurrentSelection;
-            var firstItem = e.CurrentSelection.FirstOrDefault() as Location;
-            index = LocationVM.LocationList.IndexOf(firstItem);
-
-            var item = selectedItems.FirstOrDefault() as Location;
+            var item = e.CurrentSelection.FirstOrDefault() as Location;
             if (item != null)
             {
                 location = item.Gps;

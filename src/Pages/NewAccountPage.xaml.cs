@@ -75,7 +75,6 @@ namespace ObleRix.Pages
         void SElectedCountreHandler(object sender, System.EventArgs e)
         {
             var selected = sender as Picker;
-            var pickerItem = selected.SelectedItem;
 
             var countries = selected.SelectedItem as CountriesData;
 
@@ -95,7 +94,6 @@ namespace ObleRix.Pages
         void SelctedGenderHandler(object sender, System.EventArgs e)
         {
             var selected = sender as Picker;
-            var pickerItem = selected.SelectedItem;
 
             var genderName = selected.SelectedItem as GenderData;
 
@@ -107,7 +105,6 @@ namespace ObleRix.Pages
         void CitySelectedHandler(object sender, System.EventArgs e)
         {
             var selected = sender as Picker;
-            var pickerItem = selected.SelectedItem;
 
             var City = selected.SelectedItem as CitieData;
 
@@ -119,7 +116,6 @@ namespace ObleRix.Pages
         void ReligionHandler(object sender, System.EventArgs e)
         {
             var selected = sender as Picker;
-            var pickerItem = selected.SelectedItem;
 
             var ReligionData = selected.SelectedItem as ReligionData;
 

@@ -26,7 +26,6 @@ namespace ObleRix.Pages
         string LocationName;
         double latitude;
         double longitude;
-        int index;
         #endregion Parameters   
         public ServicesPage()
         {
@@ -217,14 +216,11 @@ namespace ObleRix.Pages
         public void SElctedLocationHandeler(object sender, SelectionChangedEventArgs e)
         {
             var item = e.CurrentSelection.FirstOrDefault() as Models.Address;
-            // Both result lists share this handler, so the item may come from either. IndexOf
-            // returns -1 when the item is not in the nearby list.
-            index = LocationVM.LocationNearbeList.IndexOf(item);
-            var currentSelection = e.CurrentSelection.FirstOrDefault() as Models.Address;
-            if (currentSelection is not null)
+            // Both result lists share this handler, so the item may come from either.
+            if (item is not null)
             {
-                location = currentSelection.GPS;
-                LocationName = currentSelection.Address1;
+                location = item.GPS;
+                LocationName = item.Address1;
 
                 // When GPS is null or empty, nothing is parsed and no map opens.
                 if (!string.IsNullOrEmpty(location))

@@ -35,11 +35,10 @@ namespace ObleRix.Services
                     var response = await httpClient.GetAsync(Uri);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        var content = JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
-                        return content;
+                        return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return null;
                 }
@@ -65,14 +64,13 @@ namespace ObleRix.Services
                     statusCode = ((int)response.StatusCode);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        var content2 = JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
-                        return content2;
+                        return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
 
 
                     }
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return null;
                 }
@@ -99,14 +97,13 @@ namespace ObleRix.Services
                     statusCode = ((int)response.StatusCode);
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        var content2 = JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
-                        return content2;
+                        return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
 
 
                     }
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return null;
                 }
