@@ -19,9 +19,9 @@ namespace ObleRix.Pages
 
         private void SendEmailPageHandler(object sender, EventArgs e)
         {
-            List<string> i = new List<string>();
-            i.Add("support.example");
-            SendEmail(i);
+            List<string> recipients = new List<string>();
+            recipients.Add("support.example");
+            SendEmail(recipients);
         }
         private void CallPhanePageHandler(object sender, EventArgs e)
         {

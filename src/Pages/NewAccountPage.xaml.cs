@@ -12,7 +12,7 @@ namespace ObleRix.Pages
         public int CityID;
         public string SelectedGender;
         public bool? SelectedReligion;
-        ObservableCollection<GenderData> pickerRe = new ObservableCollection<GenderData>();
+        ObservableCollection<GenderData> pickerGender = new ObservableCollection<GenderData>();
         ObservableCollection<ReligionData> pickerREligion = new ObservableCollection<ReligionData>();
         GenderData gender = new GenderData();
         ReligionData religion = new ReligionData();
@@ -28,11 +28,11 @@ namespace ObleRix.Pages
             {
                 gender.Name = "ذكر";
                 gender.Gender = "1";
-                pickerRe.Add(gender);
+                pickerGender.Add(gender);
 
                 gender2.Name = "أنثى";
                 gender2.Gender = "-1";
-                pickerRe.Add(gender2);
+                pickerGender.Add(gender2);
 
                 religion.Name = "الاسلام";
                 religion.Religion = true;
@@ -46,11 +46,11 @@ namespace ObleRix.Pages
             {
                 gender.Name = "Male";
                 gender.Gender = "1";
-                pickerRe.Add(gender);
+                pickerGender.Add(gender);
 
                 gender2.Name = "Female";
                 gender2.Gender = "-1";
-                pickerRe.Add(gender2);
+                pickerGender.Add(gender2);
 
                 religion.Name = "Islam";
                 religion.Religion = true;
@@ -64,7 +64,7 @@ namespace ObleRix.Pages
             // These item sources are set after InitializeComponent, because the pickers do not
             // exist before that call.
             ReligionPicker.ItemsSource = pickerREligion;
-            GenderPicker.ItemsSource = pickerRe;
+            GenderPicker.ItemsSource = pickerGender;
 
         }
 
@@ -76,15 +76,15 @@ namespace ObleRix.Pages
         {
             var selected = sender as Picker;
 
-            var countries = selected.SelectedItem as CountriesData;
+            var country = selected.SelectedItem as CountriesData;
 
-            if (countries != null)
+            if (country != null)
             {
                 // The country ID is stored before the cities load. CityID is cleared, so a city
                 // of the previous country is never sent.
-                CountrieID = countries.Id;
+                CountrieID = country.Id;
                 CityID = 0;
-                NewAccountVM.CitiesLoadData(countries.Id);
+                NewAccountVM.CitiesLoadData(country.Id);
             }
         }
         /// <summary>
@@ -95,11 +95,11 @@ namespace ObleRix.Pages
         {
             var selected = sender as Picker;
 
-            var genderName = selected.SelectedItem as GenderData;
+            var genderData = selected.SelectedItem as GenderData;
 
-            if (genderName != null)
+            if (genderData != null)
             {
-                SelectedGender = genderName.Gender;
+                SelectedGender = genderData.Gender;
             }
         }
         void CitySelectedHandler(object sender, System.EventArgs e)

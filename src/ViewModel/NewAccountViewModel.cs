@@ -84,20 +84,20 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient servicess = new ServicessClient();
-            var list = await servicess.PostAsync<ResevedData>(AppContent.Post_NewUser,new { model = subscriber });
+            var result = await servicess.PostAsync<ResevedData>(AppContent.Post_NewUser,new { model = subscriber });
            
             IsLoading = false;
             // No reply (no network or a failed call) leaves the form as it is.
-            if (list == null)
+            if (result == null)
                 return;
-            if (list.Result)
+            if (result.Result)
             {
                 await Application.Current.MainPage.DisplayAlert("", "you have registered successfully ", "Ok");
 
             }
             else
             {
-                await Application.Current.MainPage.DisplayAlert("", list.Message, "Ok");
+                await Application.Current.MainPage.DisplayAlert("", result.Message, "Ok");
 
             }
           

@@ -94,10 +94,10 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            FormsModel ToDoList = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
-            if (ToDoList != null)
+            FormsModel forms = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
+            if (forms != null)
             {
-                DataShakerList = new ObservableCollection<DataShaker>(ToDoList.dataShaker);
+                DataShakerList = new ObservableCollection<DataShaker>(forms.dataShaker);
             }
             IsLoading = false;
         }
@@ -105,10 +105,10 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            FormsModel ToDoList = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
-            if (ToDoList != null)
+            FormsModel forms = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
+            if (forms != null)
             {
-                DataMusharcaList = new ObservableCollection<DataMusharca>(ToDoList.dataMusharca);
+                DataMusharcaList = new ObservableCollection<DataMusharca>(forms.dataMusharca);
             }
             IsLoading = false;
         }
@@ -116,10 +116,10 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            FormsModel ToDoList = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
-            if (ToDoList != null)
+            FormsModel forms = await Client.GetAsync<FormsModel>(AppContent.Get_GetLookUpImageSlider);
+            if (forms != null)
             {
-                DataNaayList = new ObservableCollection<DataNaay>(ToDoList.dataNaay);
+                DataNaayList = new ObservableCollection<DataNaay>(forms.dataNaay);
             }
             IsLoading = false;
         }
@@ -127,36 +127,36 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            ObservableCollection<FormData> ToDoList = await Client.GetAsync<ObservableCollection<FormData>>
+            ObservableCollection<FormData> fields = await Client.GetAsync<ObservableCollection<FormData>>
                 (AppContent.Get_FormData+"formId="+ formId+"&userId="+UserID);
-            if (ToDoList != null)
+            if (fields != null)
             {
-                FormDataList = ToDoList;
+                FormDataList = fields;
             }
             IsLoading = false;
-            return ToDoList;
+            return fields;
         }
         public async Task<ObservableCollection<FormData>> FormDataForLamentLoadData()
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            ObservableCollection<FormData> ToDoList = await Client.GetAsync<ObservableCollection<FormData>>
+            ObservableCollection<FormData> fields = await Client.GetAsync<ObservableCollection<FormData>>
                 (AppContent.Get_FormData + "formId=" + 82 + "&userId=" + UserID);
-            if (ToDoList != null)
+            if (fields != null)
             {
-                FormDataListForLament = ToDoList;
+                FormDataListForLament = fields;
             }
             IsLoading = false;
-            return ToDoList;
+            return fields;
         }
         public async void PreViewInfoLoadData(ObservableCollection<FormDataModelForCreat> model)
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            PreViewData ToDoList = await Client.PostAsync<PreViewData>(AppContent.Post_PreViewData, new { model });
-            if (ToDoList != null)
+            PreViewData preview = await Client.PostAsync<PreViewData>(AppContent.Post_PreViewData, new { model });
+            if (preview != null)
             {
-                ObituaryTextForm = ToDoList.PreViewTemplate;
+                ObituaryTextForm = preview.PreViewTemplate;
                 EntryIsVisible = true;
                 model=null;
             }
@@ -170,8 +170,8 @@ namespace ObleRix.ViewModel
         {
             IsLoading = true;
             ServicessClient Client = new ServicessClient();
-            CreatDataReselt  ToDoList = await Client.PostAsync<CreatDataReselt>(AppContent.Post_CreateData, new { model });
-            if (ToDoList == null)
+            CreatDataReselt  result = await Client.PostAsync<CreatDataReselt>(AppContent.Post_CreateData, new { model });
+            if (result == null)
             {
                 await Application.Current.MainPage.DisplayAlert("Erorr", "Saved Erorr ", "Ok");
             }
